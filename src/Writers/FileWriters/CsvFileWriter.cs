@@ -92,9 +92,9 @@ namespace AssociatedDataService.Writers.FileWriters
                 }
 
                 var line       = new StringBuilder();
-                foreach (var data in listData)
+                for (var i = 0; i < listData.Count; i++)
                 {
-                    line.Append($"{(line.Length > 0 ? ";" : "")}{data}");
+                    line.Append($"{(i > 0 ? ";" : "")}{listData[i]}");
                 }
 
                 _writer?.WriteLine(line.ToString());
