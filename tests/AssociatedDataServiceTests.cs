@@ -69,9 +69,11 @@ public class AssociatedDataServiceTests : IDisposable
         {
             Assert.All(items, item => Assert.True(service.AddData(item)));
             Assert.True(service.Close());
+            Assert.True(service.AddData(items[2]));
         }
 
         Assert.Equal(Path.Combine("rel", "a.xlsx"), items[1].RelativeFilePath);
+        Assert.Equal(Path.Combine("rel", "b_1.xlsx"), items[2].RelativeFilePath);
         using (var workbook = SpreadsheetDocument.Open(Path.Combine(_root, "a.xlsx"), false))
         {
             Assert.Equal(["Motor 1", "Motor 1_1"], workbook.WorkbookPart.Workbook.Sheets.Elements<Sheet>().Select(sheet => sheet.Name.Value));

@@ -1,10 +1,11 @@
 /*
  * Streams rows into an Open XML spreadsheet workbook, one worksheet per Open call. Open creates a
- * new workbook when the id changes and otherwise ends the current worksheet; in both cases it then
- * adds a fresh sheet whose name is cleaned and made unique within the file. AddNewSheet starts an
- * OpenXmlWriter on the new worksheet part and opens its Worksheet and SheetData elements. Write
- * emits one Row per call, and CloseCurrentSheet writes the matching end elements. Close adds a
- * placeholder sheet if none exists, ends the open sheet and disposes the document.
+ * new workbook when the id changes or the workbook was closed, and otherwise ends the current
+ * worksheet; in both cases it then adds a fresh sheet whose name is cleaned and made unique within
+ * the file. AddNewSheet starts an OpenXmlWriter on the new worksheet part and opens its Worksheet
+ * and SheetData elements. Write emits one Row per call, and CloseCurrentSheet writes the matching
+ * end elements. Close adds a placeholder sheet if none exists, ends the open sheet and disposes the
+ * document.
  */
 using System;
 using System.Collections.Generic;
@@ -38,7 +39,7 @@ namespace AssociatedDataService.Writers.FileWriters
 
         /// <summary>
         /// Id given to the Open call that created the current workbook. A later Open with the same
-        /// id adds a sheet to that workbook instead of creating a new file.
+        /// id adds a sheet to that workbook instead of creating a new file. Close clears it.
         /// </summary>
         private string              _currentDocId;
         /// <summary>
@@ -107,11 +108,13 @@ namespace AssociatedDataService.Writers.FileWriters
             string uniqueName   = $"{sheetName}";
             int    sheetRunCtr  = 0;
 
-            // Suffixes are tried in turn until one is free. Adding "Battery" three times gives
-            // Battery, Battery_1 and Battery_2.
-            while (_listAddedSheets.Contains(uniqueName))
+            // Suffixes are tried in turn until one is free, ignoring letter case as spreadsheet
+            // applications do. Adding "Battery" three times gives Battery, Battery_1 and Battery_2;
+            // a long name is shortened so that it stays within 31 characters with its suffix.
+            while (_listAddedSheets.Exists(added => string.Equals(added, uniqueName, StringComparison.OrdinalIgnoreCase)))
             {
-                uniqueName = $"{sheetName}_{++sheetRunCtr}";
+                var suffix = $"_{++sheetRunCtr}";
+                uniqueName = $"{sheetName.Substring(0, Math.Min(sheetName.Length, 31 - suffix.Length))}{suffix}";
             }
             // Incremented before use, so the first sheet gets SheetId 1.
             _sheetCtr++;
@@ -228,9 +231,11 @@ namespace AssociatedDataService.Writers.FileWriters
                 // the document is disposed; otherwise the part's XML is left unfinished.
                 CloseCurrentSheet();
 
-                // Reset so the next workbook numbers and names its sheets from scratch.
+                // Reset so the next workbook numbers and names its sheets from scratch, and so the
+                // next Open creates a new file even with the same id.
                 _listAddedSheets = new List<string>();
                 _sheetCtr = 0;
+                _currentDocId = null;
 
                 // Disposing the SpreadsheetDocument saves the package to the file created in Open.
                 _doc.Dispose();
