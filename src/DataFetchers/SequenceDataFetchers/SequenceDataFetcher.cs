@@ -47,10 +47,10 @@ internal class SequenceDataFetcher : IDataFetcher
     {
         List<object> headers = [];
 
-        for (ulong entryIndex = 0; entryIndex < FieldCount; entryIndex++)
+        for (ulong fieldIndex = 0; fieldIndex < FieldCount; fieldIndex++)
         {
             string nameString = null;
-            _ = Sequence.GetFieldName(entryIndex, ref nameString);
+            _ = Sequence.GetFieldName(fieldIndex, ref nameString);
             headers.Add(nameString);
         }
 
