@@ -97,7 +97,7 @@ namespace AssociatedDataService.DataFetchers.SequenceDataFetchers
             // hold data.
             _batterySequence.GetEntry(entryIndex, ref entry);
 
-            listOut.Add(GetFieldValue(entryIndex, 0));
+            listOut.Add(GetFieldValue(entryIndex, TIME_OFFSET_FIELD_INDEX));
             // Six columns in all: the GetFieldValue result, tick count, capacity left,
             // temperature, voltage and current. If only the TickCount and Temperature flags are
             // set, the row is [first, tick, "", temperature, "", ""]. Values keep their own types,
@@ -128,7 +128,7 @@ namespace AssociatedDataService.DataFetchers.SequenceDataFetchers
             var entry   = new ControlPosition_Entry();
             _controlPositionSequence.GetEntry(entryIndex, ref entry);
 
-            listOut.Add(GetFieldValue(entryIndex, 0));
+            listOut.Add(GetFieldValue(entryIndex, TIME_OFFSET_FIELD_INDEX));
             // Six columns: the GetFieldValue result, tick count, throttle, aileron, rudder and
             // elevator. A cleared flag leaves "" in that column.
             listOut.Add((entry.m_FieldFlags & (int)XECEEL2Shared.Support.Enums.CONTROL_POSITION_FLAGS.XE_ScProp_CtrlP_TickCount)         > 0 ? entry.m_TickCount : string.Empty);
@@ -156,7 +156,7 @@ namespace AssociatedDataService.DataFetchers.SequenceDataFetchers
             var entry   = new GimbalOrientation_Entry();
             _gimbalOrientationSequence.GetEntry(entryIndex, ref entry);
 
-            listOut.Add(GetFieldValue(entryIndex, 0));
+            listOut.Add(GetFieldValue(entryIndex, TIME_OFFSET_FIELD_INDEX));
             // Five columns: the GetFieldValue result, tick count, pitch, roll and yaw, each empty
             // when its flag is clear.
             listOut.Add((entry.m_FieldFlags & (int)XECEEL2Shared.Support.Enums.GIMBAL_ORIENTATION_FLAGS.XE_ScProp_GimbO_TickCount)         > 0 ? entry.m_TickCount : string.Empty);
@@ -183,7 +183,7 @@ namespace AssociatedDataService.DataFetchers.SequenceDataFetchers
             var entry   = new GpsTime_Entry();
             _gpsTimeSequence.GetEntry(entryIndex, ref entry);
 
-            listOut.Add(GetFieldValue(entryIndex, 0));
+            listOut.Add(GetFieldValue(entryIndex, TIME_OFFSET_FIELD_INDEX));
             // Three columns: the GetFieldValue result, tick count and GPS time. The last two are
             // empty when their flags are clear.
             listOut.Add((entry.m_FieldFlags & (int)XECEEL2Shared.Support.Enums.GPS_TIME_FLAGS.XE_ScProp_GpsTime_TickCount)             > 0 ? entry.m_TickCount : string.Empty);
@@ -210,7 +210,7 @@ namespace AssociatedDataService.DataFetchers.SequenceDataFetchers
             var entry   = new Position_Entry();
             _positionSequence.GetEntry(entryIndex, ref entry);
 
-            listOut.Add(GetFieldValue(entryIndex, 0));
+            listOut.Add(GetFieldValue(entryIndex, TIME_OFFSET_FIELD_INDEX));
             // Five columns: the GetFieldValue result, tick count, latitude, longitude and height,
             // each empty when its flag is clear.
             listOut.Add((entry.m_FieldFlags & (int)XECEEL2Shared.Support.Enums.POSITION_FLAGS.XE_ScProp_FPos_TickCount)         > 0 ? entry.m_TickCount : string.Empty);
