@@ -25,12 +25,12 @@ internal class VehicleSpeedPointsSequenceDataFetcher : SequenceDataFetcher
     {
         List<object> entries = [];
 
-        _ = _vehicleSpeedPointSequence.GetEntry(entryIndex, out var loc);
+        _ = _vehicleSpeedPointSequence.GetEntry(entryIndex, out var speedPointEntry);
 
-        entries.Add((((uint)TAG_FIELD_BIT.VEHICLE_SPEEDPOINT_SEQUENCE_TICK_COUNT_FF_BIT & loc.m_FieldFlags) > 0) ? GetFieldValue(entryIndex, TIME_OFFSET_FIELD_INDEX) : string.Empty);
-        entries.Add((((uint)TAG_FIELD_BIT.VEHICLE_SPEEDPOINT_SEQUENCE_TIMESTAMP_TYPE_FF_BIT & loc.m_FieldFlags) > 0) ? GetFieldValue(entryIndex, TIMESTAMP_TYPE_FIELD_INDEX) : string.Empty);
-        entries.Add((loc.m_FieldFlags & (uint)TAG_FIELD_BIT.VEHICLE_SPEEDPOINT_SEQUENCE_SPEED_FF_BIT) > 0 ? loc.m_Speed : string.Empty);
-        entries.Add((loc.m_FieldFlags & (uint)TAG_FIELD_BIT.VEHICLE_SPEEDPOINT_SEQUENCE_TRACKPOINT_FF_BIT) > 0 ? loc.m_RelatedTrackpoint : string.Empty);
+        entries.Add((((uint)TAG_FIELD_BIT.VEHICLE_SPEEDPOINT_SEQUENCE_TICK_COUNT_FF_BIT & speedPointEntry.m_FieldFlags) > 0) ? GetFieldValue(entryIndex, TIME_OFFSET_FIELD_INDEX) : string.Empty);
+        entries.Add((((uint)TAG_FIELD_BIT.VEHICLE_SPEEDPOINT_SEQUENCE_TIMESTAMP_TYPE_FF_BIT & speedPointEntry.m_FieldFlags) > 0) ? GetFieldValue(entryIndex, TIMESTAMP_TYPE_FIELD_INDEX) : string.Empty);
+        entries.Add((speedPointEntry.m_FieldFlags & (uint)TAG_FIELD_BIT.VEHICLE_SPEEDPOINT_SEQUENCE_SPEED_FF_BIT) > 0 ? speedPointEntry.m_Speed : string.Empty);
+        entries.Add((speedPointEntry.m_FieldFlags & (uint)TAG_FIELD_BIT.VEHICLE_SPEEDPOINT_SEQUENCE_TRACKPOINT_FF_BIT) > 0 ? speedPointEntry.m_RelatedTrackpoint : string.Empty);
 
         return entries;
     }

@@ -29,18 +29,18 @@ internal class VehicleTrackPointsSequenceDataFetcher : SequenceDataFetcher
     {
         List<object> entries = [];
 
-        _ = _vehicleTrackPointSequence.GetEntry(entryIndex, out var loc);
+        _ = _vehicleTrackPointSequence.GetEntry(entryIndex, out var trackPointEntry);
 
         // The text of field 0 is used only when the tick-count bit is set, as in the speed-point
         // and location fetchers.
-        entries.Add((((uint)TAG_FIELD_BIT.VEHICLE_TRACKPOINT_SEQUENCE_TICK_COUNT_FF_BIT & loc.m_FieldFlags) > 0) ? GetFieldValue(entryIndex, TIME_OFFSET_FIELD_INDEX) : string.Empty);
-        entries.Add((((uint)TAG_FIELD_BIT.VEHICLE_TRACKPOINT_SEQUENCE_TIMESTAMP_CONFIDENCE_FF_BIT & loc.m_FieldFlags) > 0) ? GetFieldValue(entryIndex, TIMESTAMP_CONFIDENCE_FIELD_INDEX) : string.Empty);
-        entries.Add((((uint)TAG_FIELD_BIT.VEHICLE_TRACKPOINT_SEQUENCE_TIMESTAMP_TYPE_FF_BIT & loc.m_FieldFlags) > 0) ? GetFieldValue(entryIndex, TIMESTAMP_TYPE_FIELD_INDEX) : string.Empty);
-        entries.Add((loc.m_FieldFlags & (uint)TAG_FIELD_BIT.VEHICLE_TRACKPOINT_SEQUENCE_LATITUDE_FF_BIT) > 0 ? loc.m_Latitude : string.Empty);
-        entries.Add((loc.m_FieldFlags & (uint)TAG_FIELD_BIT.VEHICLE_TRACKPOINT_SEQUENCE_LONGITUDE_FF_BIT) > 0 ? loc.m_Longitude : string.Empty);
-        entries.Add((loc.m_FieldFlags & (uint)TAG_FIELD_BIT.VEHICLE_TRACKPOINT_SEQUENCE_ALTITUDE_FF_BIT) > 0 ? loc.m_Altitude : string.Empty);
-        entries.Add((loc.m_FieldFlags & (uint)TAG_FIELD_BIT.VEHICLE_TRACKPOINT_SEQUENCE_ACCURACY_FF_BIT) > 0 ? loc.m_Accuracy : string.Empty);
-        entries.Add((loc.m_FieldFlags & (uint)TAG_FIELD_BIT.VEHICLE_TRACKPOINT_SEQUENCE_UID_FF_BIT) > 0 ? loc.m_Uid : string.Empty);
+        entries.Add((((uint)TAG_FIELD_BIT.VEHICLE_TRACKPOINT_SEQUENCE_TICK_COUNT_FF_BIT & trackPointEntry.m_FieldFlags) > 0) ? GetFieldValue(entryIndex, TIME_OFFSET_FIELD_INDEX) : string.Empty);
+        entries.Add((((uint)TAG_FIELD_BIT.VEHICLE_TRACKPOINT_SEQUENCE_TIMESTAMP_CONFIDENCE_FF_BIT & trackPointEntry.m_FieldFlags) > 0) ? GetFieldValue(entryIndex, TIMESTAMP_CONFIDENCE_FIELD_INDEX) : string.Empty);
+        entries.Add((((uint)TAG_FIELD_BIT.VEHICLE_TRACKPOINT_SEQUENCE_TIMESTAMP_TYPE_FF_BIT & trackPointEntry.m_FieldFlags) > 0) ? GetFieldValue(entryIndex, TIMESTAMP_TYPE_FIELD_INDEX) : string.Empty);
+        entries.Add((trackPointEntry.m_FieldFlags & (uint)TAG_FIELD_BIT.VEHICLE_TRACKPOINT_SEQUENCE_LATITUDE_FF_BIT) > 0 ? trackPointEntry.m_Latitude : string.Empty);
+        entries.Add((trackPointEntry.m_FieldFlags & (uint)TAG_FIELD_BIT.VEHICLE_TRACKPOINT_SEQUENCE_LONGITUDE_FF_BIT) > 0 ? trackPointEntry.m_Longitude : string.Empty);
+        entries.Add((trackPointEntry.m_FieldFlags & (uint)TAG_FIELD_BIT.VEHICLE_TRACKPOINT_SEQUENCE_ALTITUDE_FF_BIT) > 0 ? trackPointEntry.m_Altitude : string.Empty);
+        entries.Add((trackPointEntry.m_FieldFlags & (uint)TAG_FIELD_BIT.VEHICLE_TRACKPOINT_SEQUENCE_ACCURACY_FF_BIT) > 0 ? trackPointEntry.m_Accuracy : string.Empty);
+        entries.Add((trackPointEntry.m_FieldFlags & (uint)TAG_FIELD_BIT.VEHICLE_TRACKPOINT_SEQUENCE_UID_FF_BIT) > 0 ? trackPointEntry.m_Uid : string.Empty);
 
         return entries;
     }
